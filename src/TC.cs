@@ -429,10 +429,10 @@ public class TC
                            continue;
                         }
                         else if (nNonDropFieldCount >= nTmp)
-                           return nNonDropFieldCount;
+                           return nNonDropFieldCount + nTmp;
                         else
                         {
-                           nNonDropFieldCount = nTmp;
+                           nNonDropFieldCount += nTmp;
                            break;
                         };
                      }
@@ -773,7 +773,7 @@ public class TC
                      // In second 0 of a short minute, field numbers below nTmp were dropped and
                      // add nothing.
                      if (nField >= nTmp)
-                        uFields += (uint)(nField);
+                        uFields += (uint)(nField - nTmp);
                   }
                }
                break;

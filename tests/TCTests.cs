@@ -36,6 +36,11 @@ public class TCTests
         Assert.Equal(3656, new TC(0, 1, 1, 0, NtscDf).GetTotalFields());
         Assert.Equal(35964, new TC(0, 10, 0, 0, NtscDf).GetTotalFields());
         Assert.Equal(36024, new TC(0, 10, 1, 0, NtscDf).GetTotalFields());
+        // The dropped fields 0-3 of a short minute take no count; fields 4-59 each take one.
+        Assert.Equal(3600, new TC(0, 1, 0, 4, NtscDf).GetTotalFields());
+        Assert.Equal(3654, new TC(0, 1, 0, 58, NtscDf).GetTotalFields());
+        Assert.Equal("00:01:00.03", new TC(3602, NtscDf).ToString());
+        Assert.Equal("00:01:00:29", new TC(3655, NtscDf).ToString());
     }
 
     [Fact]
