@@ -674,9 +674,9 @@ public class TC
    public void Assign(int nFieldCount, bool bDropFrameCount)
    {
       // Wraps the count into one day. A negative count gets one day added first; for example, -100
-      // at PAL gives 4,319,900. A count equal to nMax is kept as is.
+      // at PAL gives 4,319,900.
       int nMax = GetExactFieldsPerDay();
-      if (nFieldCount > nMax)
+      if (nFieldCount >= nMax)
          nFieldCount %= nMax;
       else if (nFieldCount < 0)
       {
@@ -794,12 +794,12 @@ public class TC
    /// </summary>
    public void AssignTC(UInt32 uTC)
    {
-      // Reads the byte layout written by GetTimecode. The masks limit hours to 5 bits, minutes and
-      // seconds to 7, and fields to 6.
+      // Reads the byte layout written by GetTimecode. The masks limit hours to 5 bits, and minutes,
+      // seconds and fields to 7.
       Assign((int)((uTC >> 24) & 0x0000001F),
          (int)((uTC >> 16) & 0x0000007F),
          (int)((uTC >> 8) & 0x0000007F),
-         (int)(uTC & 0x0000003F));
+         (int)(uTC & 0x0000007F));
    }
 
    /// <summary>
@@ -808,12 +808,12 @@ public class TC
    /// <param name="uBCDTC"></param>
    public void AssignBCDTC(UInt32 uBCDTC)
    {
-      // Reads the layout written by GetBCDTimecode. The frame byte is masked to 5 bits, decoded,
+      // Reads the layout written by GetBCDTimecode. The frame byte is masked to 7 bits, decoded,
       // and doubled back into an even field.
-      Assign((int)BCD2DEC((uBCDTC >> 24) & 0x0000001F),
+      Assign((int)BCD2DEC((uBCDTC >> 24) & 0x0000003F),
          (int)BCD2DEC((uBCDTC >> 16) & 0x0000007F),
          (int)BCD2DEC((uBCDTC >> 8) & 0x0000007F),
-         ((int)BCD2DEC(uBCDTC & 0x0000001F)) << 1);
+         ((int)BCD2DEC(uBCDTC & 0x0000007F)) << 1);
    }
 
    /// <summary>
@@ -1046,15 +1046,8 @@ public class TC
       // An invalid value gives the placeholder "--:--".
       if (!IsValid())
          return "--:--";
-      uint uFields, nMin, nHour;
-
-      uFields = GetVal();
-
-      int nFieldsPerSec = IsNTSC() ? 60 : 50;
-      uFields = uFields / (uint)nFieldsPerSec;
-      nMin = uFields % 60;
-      uFields = uFields / 60;
-      nHour = uFields % 60;
+      int nMin = GetMinute();
+      int nHour = GetHour();
 
       string str = string.Format("{0:00}:{1:00}", nHour, nMin);
       return str;

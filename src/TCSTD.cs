@@ -56,14 +56,12 @@ public class TCSTD
     {
         if (IsProgressive())
         {
-            // The float literal is widened to double, so the result is close to 119.88 but not
-            // exact. Comparisons should allow a tolerance.
-            double exactFramesPerSec = 119.88f;
+            double exactFramesPerSec = 119.88;
             return (IsNTSC() && IsDropFrame()) ? exactFramesPerSec : (double)m_nFieldsPerSec;
         }
         else
         {
-            return ((IsNTSC() && IsDropFrame()) ? 59.94f : (double)m_nFieldsPerSec);
+            return ((IsNTSC() && IsDropFrame()) ? 59.94 : (double)m_nFieldsPerSec);
         }
     }
 
@@ -232,14 +230,10 @@ public class TCSTD
         }
     }
 
-    /// <summary>
-    /// The exact rate is truncated to an int. NTSC drop-frame 59.94 becomes 59, reaches the default
-    /// case, and still returns SMPTE30.
-    /// </summary>
     public static ESMPTE_STD GetDefaultStandard()
     {
-        int exactFieldsPerSec = (int)gTCSTD_Default.Instance.GetExactFieldsPerSec();
-        switch (exactFieldsPerSec)
+        int fieldsPerSec = gTCSTD_Default.Instance.GetFieldsPerSec();
+        switch (fieldsPerSec)
         {
             case 50:
                 return ESMPTE_STD.SMPTE25;

@@ -12,7 +12,7 @@ public class TCSTDTests
         Assert.True(ntscDf.IsNTSC() && ntscDf.IsSDNTSC() && ntscDf.IsDropFrame());
         Assert.False(ntscDf.IsPAL() || ntscDf.IsProgressive());
         Assert.Equal(60, ntscDf.GetFieldsPerSec());
-        Assert.Equal(59.94, ntscDf.GetExactFieldsPerSec(), 4);
+        Assert.Equal(59.94, ntscDf.GetExactFieldsPerSec());
 
         TCSTD p50 = new TCSTD(TCSTD.ESMPTE_STD.SMPTE50, true);
         Assert.True(p50.IsPAL() && p50.IsProgressivePAL() && p50.IsProgressive());
@@ -21,7 +21,7 @@ public class TCSTDTests
 
         TCSTD p60 = new TCSTD(TCSTD.ESMPTE_STD.SMPTE60, true);
         Assert.True(p60.IsProgressiveNTSC() && p60.IsDropFrame());
-        Assert.Equal(119.88, p60.GetExactFieldsPerSec(), 4);
+        Assert.Equal(119.88, p60.GetExactFieldsPerSec());
 
         Assert.Equal(Globals.NTSC_FPS, gTCSTD_NTSC.Instance.GetFieldsPerSec());
         Assert.True(gTCSTD_NTSC.Instance.IsDropFrame());
@@ -39,6 +39,24 @@ public class TCSTDTests
         TCSTD palDf = new TCSTD(50, true);
         Assert.True(palDf.IsDropFrame());
         Assert.Equal(50.0, palDf.GetExactFieldsPerSec());
+    }
+
+    [Fact]
+    public void ExactDropFrameRatesAgreeWithTC()
+    {
+        TCSTD ntscDf = new TCSTD(TCSTD.ESMPTE_STD.SMPTE30, true);
+        TCSTD p60Df = new TCSTD(TCSTD.ESMPTE_STD.SMPTE60, true);
+        Assert.Equal(new TC(ntscDf).GetExactFieldsPerSec(), ntscDf.GetExactFieldsPerSec());
+        Assert.Equal(new TC(p60Df).GetExactFieldsPerSec(), p60Df.GetExactFieldsPerSec());
+    }
+
+    [Fact]
+    public void DefaultStandardOfDropFrameRates()
+    {
+        TCSTD.SetDefault(TCSTD.ESMPTE_STD.SMPTE60, true);
+        Assert.Equal(TCSTD.ESMPTE_STD.SMPTE60, TCSTD.GetDefaultStandard());
+        TCSTD.SetDefault(TCSTD.ESMPTE_STD.SMPTE30, true);
+        Assert.Equal(TCSTD.ESMPTE_STD.SMPTE30, TCSTD.GetDefaultStandard());
     }
 
     [Fact]
@@ -85,7 +103,7 @@ public class TCSTDTests
         Assert.False(TCSTD.IsDefaultDropFrame());
         TCSTD.SetDefault(true, true, true);
         Assert.True(TCSTD.IsDefaultProgressiveNTSC() && TCSTD.IsDefaultDropFrame());
-        Assert.Equal(119.88, TCSTD.GetDefaultExactFieldsPerSec(), 4);
+        Assert.Equal(119.88, TCSTD.GetDefaultExactFieldsPerSec());
         TCSTD.SetDefault(false, true, true);
         Assert.True(TCSTD.IsDefaultProgressivePAL() && TCSTD.IsDefaultDropFrame());
         Assert.Equal(100.0, TCSTD.GetDefaultExactFieldsPerSec());

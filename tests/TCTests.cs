@@ -176,6 +176,35 @@ public class TCTests
     }
 
     [Fact]
+    public void SmpteWordsGiveTheTimecodeBackInEveryStandard()
+    {
+        Assert.Equal("21:00:00.22", new TC(Pal).FromBCDTC(0x21000022, Pal).ToString());
+        TCSTD[] astd = { Pal, Ntsc, NtscDf, new TCSTD(TCSTD.ESMPTE_STD.SMPTE50), P60, P60Df };
+        foreach (TCSTD std in astd)
+        {
+            TC tc = new TC(-1, std);
+            Assert.Equal(tc.GetTotalFields(), tc.FromTC(tc.GetTimecode(), std).GetTotalFields());
+            TC bcd = tc.FromBCDTC(tc.GetBCDTimecode(), std);
+            Assert.Equal(new int[] { 23, 59, 59, tc.GetFrame() },
+                new int[] { bcd.GetHour(), bcd.GetMinute(), bcd.GetSecond(), bcd.GetFrame() });
+        }
+    }
+
+    [Fact]
+    public void ACountOfOneDayWrapsToMidnight()
+    {
+        Assert.Equal("00:00:00.00", new TC(4320000, Pal).ToString());
+    }
+
+    [Fact]
+    public void ShortTextShowsHoursAndMinutes()
+    {
+        Assert.Equal("01:02", new TC(1, 2, 3, 4, Pal).ToShortString());
+        Assert.Equal("01:00", new TC(1, 0, 0, 0, NtscDf).ToShortString());
+        Assert.Equal("01:02", new TC(1, 2, 3, 4, P60).ToShortString());
+    }
+
+    [Fact]
     public void ChangesATimecodesStandard()
     {
         TC tc = new TC(1, 0, 0, 0, Pal);
