@@ -133,9 +133,9 @@ public class MediaServerChannelControllerGlobals
         }
         public string GetBin()
         {
-            // The path from GetPath keeps its trailing separator, so the search below finds that
-            // final character.
-            string path = GetPath();
+            // The path from GetPath keeps its trailing separator, so it is trimmed before the
+            // search. A path with no other separator is the bin itself.
+            string path = GetPath().TrimEnd('/', '\\');
             int end = path.LastIndexOf('/');
             if (end != -1)
             {
@@ -147,7 +147,7 @@ public class MediaServerChannelControllerGlobals
             {
                 return path.Substring(end + 1);
             }
-            return "";
+            return path;
         }
         /// <summary>
         /// Returns the part after the last separator, or the whole string when there is none. For
@@ -178,10 +178,9 @@ public class MediaServerChannelControllerGlobals
     public class SEventInfo
     {
         /// <summary>
-        /// The event type is private and starts as ET_NONE through Clear. Only GetTypeStr exposes
-        /// it, as text.
+        /// The event type starts as ET_NONE through Clear. GetTypeStr gives it as text.
         /// </summary>
-        private MediaServerChannelControllerGlobals.EServerEventType eType;
+        public MediaServerChannelControllerGlobals.EServerEventType eType;
 
         public string strSource = "";
         public string strDestination = "";

@@ -8,9 +8,11 @@ public class GlobalsTests
         MediaServerChannelControllerGlobals.SClipAttributes clip = new MediaServerChannelControllerGlobals.SClipAttributes();
         clip.strClip = "V:/default/clip1";
         Assert.Equal("V:/default/", clip.GetPath());
+        Assert.Equal("default", clip.GetBin());
         Assert.Equal("clip1", clip.GetName());
         clip.strClip = "news\\clip2";
         Assert.Equal("news\\", clip.GetPath());
+        Assert.Equal("news", clip.GetBin());
         Assert.Equal("clip2", clip.GetName());
         clip.strClip = "clip3";
         Assert.Equal("", clip.GetPath());
@@ -40,7 +42,16 @@ public class GlobalsTests
         info.strSource = "bin/a";
         info.strDestination = "bin/b";
         Assert.Equal("Unknown", info.GetTypeStr());
-        Assert.Equal("bin/a", info.strSource);
+        info.eType = MediaServerChannelControllerGlobals.EServerEventType.ET_ADD;
+        Assert.Equal("Add", info.GetTypeStr());
+        info.eType = MediaServerChannelControllerGlobals.EServerEventType.ET_UPDATE;
+        Assert.Equal("Update", info.GetTypeStr());
+        info.eType = MediaServerChannelControllerGlobals.EServerEventType.ET_REMOVE;
+        Assert.Equal("Delete", info.GetTypeStr());
+        info.eType = MediaServerChannelControllerGlobals.EServerEventType.ET_RENAME;
+        Assert.Equal("Rename", info.GetTypeStr());
+        info.Clear();
+        Assert.Equal("Unknown", info.GetTypeStr());
     }
 
     [Fact]
