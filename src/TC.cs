@@ -884,7 +884,10 @@ public class TC
          // For interlaced input, a ':' before the frame digits selects the odd (second) field.
          if (bUseField)
             if (strFormatted[8] == ':')
+            {
                uFields++;
+               nField++;
+            }
       }
       // Second
       int nTmp = (int)GetExactFieldsPerSec();
@@ -1329,6 +1332,8 @@ public class TC
    /// </summary>
    public static bool operator ==(TC c1, TC c2)
    {
+      if (c1 is null || c2 is null)
+         return c1 is null && c2 is null;
       // When the NTSC flags differ, c2 is rescaled into c1's standard; the copy takes c1's flags.
       if (((c1.m_uTC ^ c2.m_uTC) & NTSC_MASK) != 0)
       {
@@ -1342,6 +1347,8 @@ public class TC
 
    public static bool operator !=(TC c1, TC c2)
    {
+      if (c1 is null || c2 is null)
+         return !(c1 is null && c2 is null);
       if (((c1.m_uTC ^ c2.m_uTC) & NTSC_MASK) != 0)
       {
          TC tmp = new TC(c2);

@@ -137,6 +137,8 @@ public class TCTests
         Assert.Equal("00:00:01.10", new TC(160, P60).ToString());
         Assert.Equal("00:00:01;10", new TC(162, P60Df).ToString());
         Assert.Equal("00:00:01,10", new TC(160, P60Df).ToString());
+        // An interlaced timecode takes the odd field that the text marks.
+        Assert.Equal(81, new TC("00:00:01:10", true, false, Ntsc).GetTotalFields());
     }
 
     [Fact]
@@ -280,6 +282,7 @@ public class TCTests
         Assert.Equal(new TC(100, Pal).GetHashCode(), a.GetHashCode());
         Assert.True(a == new TC(120, Ntsc));
         Assert.True(a < new TC(121, Ntsc) && a != new TC(121, Ntsc));
+        Assert.True(a != null && !(a == null));
     }
 
     [Fact]
