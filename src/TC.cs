@@ -1293,9 +1293,13 @@ public class TC
 
    public override int GetHashCode()
    {
-      // Hashes the raw word, so two timecodes that are equal only after a standard conversion can
-      // hash differently.
-      return m_uTC.GetHashCode();
+      // Hashes whole seconds and the field offset, with an offset of PAL_FPS or more taken as the
+      // next second, because == caps the offset at the lower rate when it converts. Timecodes that
+      // are equal after a standard conversion therefore hash alike.
+      int nReminder;
+      int nSec = Math.DivRem((int)GetVal(), GetFieldsPerSec(), out nReminder);
+      return (nReminder < Globals.PAL_FPS) ? nSec * Globals.PAL_FPS + nReminder :
+         (nSec + 1) * Globals.PAL_FPS;
    }
 
    public static TC operator +(TC c1, int nFields)
@@ -1629,7 +1633,7 @@ public class TC
             int nFieldTmp = (nField * 2);
             Trace.WriteLine(string.Format("tc(nHour[{0}], nMinute[{1}], nSecond[{2}], nFrame[{3}] @ nField[{4}]", nHour, nMin, nSec, nField, nFieldTmp));
             TC rTC = new TC((uint)nHour, (uint)nMin, (uint)nSec, (uint)nFieldTmp);
-            if (rTC.IsValid())
+            if (rTC.IsValid() && nHour < Globals.HOURS_PER_DAY)
             {
                strTimecode = rTC.ToString(bUseField);
                return true;
@@ -1699,9 +1703,10 @@ public class TC
          nSecVal += nFieldOverlap;
       }
 
-      // Frames are doubled into fields and range-checked by building a default-standard timecode.
+      // Frames are doubled into fields and laid out in the default standard; an hour of 24 or more
+      // is refused.
       TC rTCtmp = new TC((uint)nHourVal, (uint)nMinVal, (uint)nSecVal, (uint)(nFieldVal * 2));
-      if (rTCtmp.IsValid())
+      if (rTCtmp.IsValid() && nHourVal < Globals.HOURS_PER_DAY)
       {
          strTimecode = rTCtmp.ToString(bUseField);
          return true;
