@@ -428,13 +428,8 @@ public class TC
                            nSecOffset++;
                            continue;
                         }
-                        else if (nNonDropFieldCount >= nTmp)
-                           return nNonDropFieldCount + nTmp;
-                        else
-                        {
-                           nNonDropFieldCount += nTmp;
-                           break;
-                        };
+                        // Otherwise the dropped fields 0 to nTmp-1 come before it.
+                        return nNonDropFieldCount + nTmp;
                      }
                      if (nNonDropFieldCount < GetFieldsPerSec())
                         break;
