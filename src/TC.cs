@@ -77,9 +77,9 @@ public class TC
    {
       // Only the standard flags are set; the count starts at 0 and the invalid bit starts clear,
       // so a new timecode is valid.
-      m_uTC = (UInt32)((rStd.IsNTSC() ? (int)(NTSC_MASK) : 0) |
-         (rStd.IsDropFrame() ? (int)(DROPFRAME_MASK) : 0) |
-         (rStd.IsProgressive() ? (int)(PROGRESSIVE_MASK) : 0));
+      m_uTC = (rStd.IsNTSC() ? NTSC_MASK : 0) |
+         (rStd.IsDropFrame() ? DROPFRAME_MASK : 0) |
+         (rStd.IsProgressive() ? PROGRESSIVE_MASK : 0);
    }
 
    /// <summary>
@@ -95,9 +95,9 @@ public class TC
    /// </summary>
    public TC(UInt32 uHour, UInt32 uMin, UInt32 uSec, UInt32 uFields, TCSTD rStd)
    {
-      m_uTC = (UInt32)((rStd.IsNTSC() ? (int)(NTSC_MASK) : 0) |
-         (rStd.IsDropFrame() ? (int)(DROPFRAME_MASK) : 0) |
-         (rStd.IsProgressive() ? (int)(PROGRESSIVE_MASK) : 0));
+      m_uTC = (rStd.IsNTSC() ? NTSC_MASK : 0) |
+         (rStd.IsDropFrame() ? DROPFRAME_MASK : 0) |
+         (rStd.IsProgressive() ? PROGRESSIVE_MASK : 0);
       // The flags must be set before Assign, because Assign reads the field rate and drop-frame
       // flag from them.
       Assign((int)uHour, (int)uMin, (int)uSec, (int)uFields);
@@ -137,9 +137,9 @@ public class TC
    /// <param name="bUseField">Field number parsed, else ignore and return 0</param>
    public TC(string lpszHMSf, bool bUseField, bool bDuration, TCSTD rStd)
    {
-      m_uTC = (UInt32)((rStd.IsNTSC() ? (int)(NTSC_MASK) : 0) |
-         (rStd.IsDropFrame() ? (int)(DROPFRAME_MASK) : 0) |
-         (rStd.IsProgressive() ? (int)(PROGRESSIVE_MASK) : 0));
+      m_uTC = (rStd.IsNTSC() ? NTSC_MASK : 0) |
+         (rStd.IsDropFrame() ? DROPFRAME_MASK : 0) |
+         (rStd.IsProgressive() ? PROGRESSIVE_MASK : 0);
       // Assign parses through the static Format, and it clears the valid bit if parsing fails.
       Assign(lpszHMSf, bUseField, bDuration);
    }
@@ -163,9 +163,9 @@ public class TC
    /// </summary>
    public TC(int nFieldCount, TCSTD rStd)
    {
-      m_uTC = (UInt32)((rStd.IsNTSC() ? (int)(NTSC_MASK) : 0) |
-         (rStd.IsDropFrame() ? (int)(DROPFRAME_MASK) : 0) |
-         (rStd.IsProgressive() ? (int)(PROGRESSIVE_MASK) : 0));
+      m_uTC = (rStd.IsNTSC() ? NTSC_MASK : 0) |
+         (rStd.IsDropFrame() ? DROPFRAME_MASK : 0) |
+         (rStd.IsProgressive() ? PROGRESSIVE_MASK : 0);
       // The field count is wrapped into one day; see Assign(int, bool).
       Assign(nFieldCount, rStd.IsDropFrame());
    }
@@ -183,9 +183,9 @@ public class TC
    /// </summary>
    public TC(int nFieldCount, bool bDropFrameCount, TCSTD rStd)
    {
-      m_uTC = (UInt32)((rStd.IsNTSC() ? (int)(NTSC_MASK) : 0) |
-         (rStd.IsDropFrame() ? (int)(DROPFRAME_MASK) : 0) |
-         (rStd.IsProgressive() ? (int)(PROGRESSIVE_MASK) : 0));
+      m_uTC = (rStd.IsNTSC() ? NTSC_MASK : 0) |
+         (rStd.IsDropFrame() ? DROPFRAME_MASK : 0) |
+         (rStd.IsProgressive() ? PROGRESSIVE_MASK : 0);
       Assign(nFieldCount, bDropFrameCount);
    }
 
@@ -275,7 +275,7 @@ public class TC
                case 30:
                case 40:
                case 50:
-                  nTmp = (int)(60 * GetFieldsPerSec());
+                  nTmp = 60 * GetFieldsPerSec();
                   break;
                default:
                   nTmp = (int)(60 * GetExactFieldsPerSec());
@@ -315,7 +315,7 @@ public class TC
                case 40:
                case 50:
                   {
-                     nTmp = (int)(60 * GetFieldsPerSec());
+                     nTmp = 60 * GetFieldsPerSec();
                      break;
                   }
                default:
@@ -358,12 +358,12 @@ public class TC
                      nSecOffset++;
                      nNonDropFieldCount -= nFields2;
                   }
-                  return nSecOffset; ;
+                  return nSecOffset;
                }
          }
       }
       else
-         return ((int)GetVal() / (int)(GetExactFieldsPerSec())) % 60; ;
+         return ((int)GetVal() / (int)(GetExactFieldsPerSec())) % 60;
    }
 
    public int GetField()
@@ -386,7 +386,7 @@ public class TC
                case 40:
                case 50:
                   {
-                     nTmp = (int)(60 * GetFieldsPerSec());
+                     nTmp = 60 * GetFieldsPerSec();
                      break;
                   }
                default:
@@ -468,15 +468,13 @@ public class TC
 
    public double GetTotalSeconds()
    {
-      uint uTmp = GetVal();
       // Seconds are measured at the exact rate; for example, 215,784 fields at 59.94 is 3600 s.
-      return uTmp / GetExactFieldsPerSec();
+      return GetVal() / GetExactFieldsPerSec();
    }
 
    public double GetExactTotalSeconds()
    {
-      uint uTmp = GetVal();
-      return uTmp / GetExactFieldsPerSec();
+      return GetVal() / GetExactFieldsPerSec();
    }
 
    /// <summary>
@@ -977,7 +975,7 @@ public class TC
       }
       // For interlaced video the low bit of the field count selects the separator: ':' for the odd
       // field and '.' for the even one. Assign(string) reads these separators back the same way.
-      uint nField = (uint)((bUseField ? (m_uTC & 0x01) : 0));
+      uint nField = bUseField ? (m_uTC & 0x01) : 0;
       uint nHour = (uint)GetHour();
       uint nMin = (uint)GetMinute();
       uint nSec = (uint)GetSecond();
@@ -1044,11 +1042,7 @@ public class TC
       // An invalid value gives the placeholder "--:--".
       if (!IsValid())
          return "--:--";
-      int nMin = GetMinute();
-      int nHour = GetHour();
-
-      string str = string.Format("{0:00}:{1:00}", nHour, nMin);
-      return str;
+      return string.Format("{0:00}:{1:00}", GetHour(), GetMinute());
    }
 
    #endregion // Output
@@ -1089,11 +1083,11 @@ public class TC
 
             // The NTSC bit must be cleared before Assign, because Assign reads the rate from the
             // flags.
-            m_uTC &= (UInt32)(~NTSC_MASK);
+            m_uTC &= ~NTSC_MASK;
             Assign((int)uHour, (int)uMin, (int)uSec, (int)uField);
          }
          else
-            m_uTC &= (UInt32)(~NTSC_MASK);
+            m_uTC &= ~NTSC_MASK;
       }
    }
 
@@ -1118,11 +1112,11 @@ public class TC
             Decompose(out uHour, out uMin, out uSec, out uField); 
             // The NTSC bit must be set before Assign, so the same digits are laid out at the NTSC
             // rate.
-            m_uTC |= (UInt32)(NTSC_MASK);
+            m_uTC |= NTSC_MASK;
             Assign((int)uHour, (int)uMin, (int)uSec, (int)uField);
          }
          else
-            m_uTC |= (UInt32)(NTSC_MASK);
+            m_uTC |= NTSC_MASK;
       }
    }
 
@@ -1147,8 +1141,7 @@ public class TC
       if (nSpanFields != GetFieldsPerSec())
       {
          int nReminder;
-         int nMod = GetFieldsPerSec();
-         int nDiv = (int)Math.DivRem((int)uFields, nMod, out nReminder);
+         int nDiv = Math.DivRem((int)uFields, GetFieldsPerSec(), out nReminder);
          uFields = (uint)nDiv * (uint)nSpanFields;
          uFields += (uint)((nReminder >= nSpanFields) ? nSpanFields : nReminder);
       }
@@ -1167,11 +1160,11 @@ public class TC
    {
       if (bDropFrame)
       {
-         m_uTC |= (UInt32)DROPFRAME_MASK;
+         m_uTC |= DROPFRAME_MASK;
       }
       else
       {
-         m_uTC &= ~(UInt32)DROPFRAME_MASK;
+         m_uTC &= ~DROPFRAME_MASK;
       }
    }
    #endregion // Conversions
@@ -1446,8 +1439,8 @@ public class TC
    public static bool Format(string instrTimecode, out string strTimecode, bool bDuration, bool bUseField)
    {
       // Normalises free-form input to "HH:MM:SS?FF" and reports whether it forms a valid timecode.
-      // Clone on a null string throws a NullReferenceException.
-      string strMainTimecode = instrTimecode.Clone() as string;
+      // A null string throws a NullReferenceException.
+      string strMainTimecode = instrTimecode;
       strTimecode = "";
       int nLen = strMainTimecode.Length;
       if (nLen == 0)

@@ -56,12 +56,11 @@ public class TCSTD
     {
         if (IsProgressive())
         {
-            double exactFramesPerSec = 119.88;
-            return (IsNTSC() && IsDropFrame()) ? exactFramesPerSec : (double)m_nFieldsPerSec;
+            return (IsNTSC() && IsDropFrame()) ? 119.88 : m_nFieldsPerSec;
         }
         else
         {
-            return ((IsNTSC() && IsDropFrame()) ? 59.94 : (double)m_nFieldsPerSec);
+            return ((IsNTSC() && IsDropFrame()) ? 59.94 : m_nFieldsPerSec);
         }
     }
 
@@ -322,7 +321,7 @@ public class gTCSTD_NTSC
             lock (syncObject)
             {
                 if (_instance == null)
-                    _instance = new TCSTD((int)Globals.NTSC_FPS);
+                    _instance = new TCSTD(Globals.NTSC_FPS);
             }
             return _instance;
         }
@@ -345,7 +344,7 @@ public class gTCSTD_PAL
             lock (syncObject)
             {
                 if (_instance == null)
-                    _instance = new TCSTD((int)Globals.PAL_FPS);
+                    _instance = new TCSTD(Globals.PAL_FPS);
             }
             return _instance;
         }
@@ -372,7 +371,7 @@ public class gTCSTD_Default
             lock (syncObject)
             {
                 if (_instance == null)
-                    _instance = new TCSTD((int)Globals.PAL_FPS);
+                    _instance = new TCSTD(Globals.PAL_FPS);
             }
             return _instance;
         }
