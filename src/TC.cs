@@ -602,11 +602,11 @@ public class TC
       {
          // Progressive standards count two units per frame here too, so 60p gives 120 and 50p
          // gives 100.
-         return IsNTSC() ? 120 : 100;
+         return IsNTSC() ? Globals.PROGRESSIVE_NTSC_FPS : Globals.PROGRESSIVE_PAL_FPS;
       }
       else
       {
-         return IsNTSC() ? 60 : 50;
+         return IsNTSC() ? Globals.NTSC_FPS : Globals.PAL_FPS;
       }
    }
 
@@ -629,25 +629,23 @@ public class TC
       {
          if (IsNTSC())
          {
-            const double dbl = 119.88;
             // Only NTSC has a drop-frame rate; PAL ignores the drop-frame flag.
-            return IsDropFrame() ? dbl : (60 * 2);
+            return IsDropFrame() ? 119.88 : Globals.PROGRESSIVE_NTSC_FPS;
          }
          else
          {
-            return 50 * 2;
+            return Globals.PROGRESSIVE_PAL_FPS;
          }
       }
       else
       {
          if (IsNTSC())
          {
-            const double dbl = 29.97 * 2;
-            return IsDropFrame() ? dbl : (30 * 2);
+            return IsDropFrame() ? 29.97 * 2 : Globals.NTSC_FPS;
          }
          else
          {
-            return 25 * 2;
+            return Globals.PAL_FPS;
          }
       }
    }
@@ -708,7 +706,7 @@ public class TC
       }
       // The hour carry is applied only if the result stays below 24; otherwise the extra hours are
       // discarded.
-      if ((nHour + nHourOffset) < 24)
+      if ((nHour + nHourOffset) < Globals.HOURS_PER_DAY)
          nHour += nHourOffset;
       // Whole hours always use the exact rate, so drop-frame hours line up with GetHour.
       uint uFields = (uint) (nHour * 60 * 60 * GetExactFieldsPerSec());
@@ -917,7 +915,7 @@ public class TC
       int iHour;
       Int32.TryParse(strFrame, out iHour);
       uFields += (uint)(iHour * nTmp * 60 * 60);
-      if (iHour >= 24)
+      if (iHour >= Globals.HOURS_PER_DAY)
          SetValid(false);
       // Not Using Field
       Assign(iHour, iMin, iSec, nField);
@@ -1072,13 +1070,13 @@ public class TC
 
             if (IsProgressive())
             {
-               if (uField >= 100)
-                  uField = 99;
+               if (uField >= Globals.PROGRESSIVE_PAL_FPS)
+                  uField = Globals.PROGRESSIVE_PAL_FPS - 1;
             }
             else
             {
-               if (uField >= 50)
-                  uField = 49;
+               if (uField >= Globals.PAL_FPS)
+                  uField = Globals.PAL_FPS - 1;
             }
 
             // The NTSC bit must be cleared before Assign, because Assign reads the rate from the
@@ -1477,8 +1475,8 @@ public class TC
       }
       bool bHalfSecondValue = false;
       // End With ":" or "."
-      if (TCSTD.GetDefaultFieldsPerSec() == 120 ||
-         TCSTD.GetDefaultFieldsPerSec() == 100)
+      if (TCSTD.GetDefaultFieldsPerSec() == Globals.PROGRESSIVE_NTSC_FPS ||
+         TCSTD.GetDefaultFieldsPerSec() == Globals.PROGRESSIVE_PAL_FPS)
       {
          if (bUseField)
          {
@@ -1598,8 +1596,8 @@ public class TC
             }
             // For progressive default standards, the frame number becomes a half-frame index, and
             // the half-second marker adds one.
-            if (TCSTD.GetDefaultFieldsPerSec() == 120 ||
-               TCSTD.GetDefaultFieldsPerSec() == 100)
+            if (TCSTD.GetDefaultFieldsPerSec() == Globals.PROGRESSIVE_NTSC_FPS ||
+               TCSTD.GetDefaultFieldsPerSec() == Globals.PROGRESSIVE_PAL_FPS)
             {
                if (bUseField)
                {
@@ -1672,8 +1670,8 @@ public class TC
          return false;
       }
 
-      if (TCSTD.GetDefaultFieldsPerSec() == 120 ||
-         TCSTD.GetDefaultFieldsPerSec() == 100)
+      if (TCSTD.GetDefaultFieldsPerSec() == Globals.PROGRESSIVE_NTSC_FPS ||
+         TCSTD.GetDefaultFieldsPerSec() == Globals.PROGRESSIVE_PAL_FPS)
       {
          if (bUseField)
          {

@@ -76,31 +76,31 @@ public class TCSTD
     public bool IsPAL() 
     {
         // PAL is recognised only at 50 or 100. Any other rate is neither PAL nor NTSC.
-        return ( m_nFieldsPerSec == 50 || m_nFieldsPerSec == 100 );
+        return ( m_nFieldsPerSec == Globals.PAL_FPS || m_nFieldsPerSec == Globals.PROGRESSIVE_PAL_FPS );
     }
     public bool IsNTSC() 
     {
-        return ( m_nFieldsPerSec == 60 || m_nFieldsPerSec == 120 );
+        return ( m_nFieldsPerSec == Globals.NTSC_FPS || m_nFieldsPerSec == Globals.PROGRESSIVE_NTSC_FPS );
     }
     public bool IsSDPAL() 
     {
-        return ( m_nFieldsPerSec == 50 );
+        return ( m_nFieldsPerSec == Globals.PAL_FPS );
     }
     public bool IsSDNTSC() 
     {
-        return ( m_nFieldsPerSec == 60 );
+        return ( m_nFieldsPerSec == Globals.NTSC_FPS );
     }
     public bool IsProgressivePAL() 
     {
-        return ( m_nFieldsPerSec == 100 );
+        return ( m_nFieldsPerSec == Globals.PROGRESSIVE_PAL_FPS );
     }
     public bool IsProgressiveNTSC() 
     {
-        return ( m_nFieldsPerSec == 120 );
+        return ( m_nFieldsPerSec == Globals.PROGRESSIVE_NTSC_FPS );
     }
     public bool IsProgressive()
     {
-        return ( m_nFieldsPerSec == 100 || m_nFieldsPerSec == 120 );
+        return ( m_nFieldsPerSec == Globals.PROGRESSIVE_PAL_FPS || m_nFieldsPerSec == Globals.PROGRESSIVE_NTSC_FPS );
     }
     public bool IsDropFrame() 
     { 
@@ -132,19 +132,19 @@ public class TCSTD
         switch ( std )
         {
         case ESMPTE_STD.SMPTE25:
-            SetFieldsPerSec(50);
+            SetFieldsPerSec(Globals.PAL_FPS);
             SetDropFrame(false);
             break;
         case ESMPTE_STD.SMPTE30:
-            SetFieldsPerSec(60);
+            SetFieldsPerSec(Globals.NTSC_FPS);
             SetDropFrame(bDropFrame);
             break;
         case ESMPTE_STD.SMPTE50:
-            SetFieldsPerSec(100);
+            SetFieldsPerSec(Globals.PROGRESSIVE_PAL_FPS);
             SetDropFrame(false);
             break;
         case ESMPTE_STD.SMPTE60:
-            SetFieldsPerSec(120);            
+            SetFieldsPerSec(Globals.PROGRESSIVE_NTSC_FPS);            
             SetDropFrame(bDropFrame);
             break;
         }
@@ -180,12 +180,12 @@ public class TCSTD
         {
             // Here drop frame is stored even for PAL. Only the ESMPTE_STD overloads force it to
             // false.
-            gTCSTD_Default.Instance.SetFieldsPerSec(bNTSC ? 120 : 100);
+            gTCSTD_Default.Instance.SetFieldsPerSec(bNTSC ? Globals.PROGRESSIVE_NTSC_FPS : Globals.PROGRESSIVE_PAL_FPS);
             gTCSTD_Default.Instance.SetDropFrame(bDropFrame);
         }
         else
         {
-            gTCSTD_Default.Instance.SetFieldsPerSec(bNTSC ? 60 : 50);
+            gTCSTD_Default.Instance.SetFieldsPerSec(bNTSC ? Globals.NTSC_FPS : Globals.PAL_FPS);
             gTCSTD_Default.Instance.SetDropFrame(bDropFrame);
         }
     }
@@ -211,19 +211,19 @@ public class TCSTD
         switch (std)
         {
             case ESMPTE_STD.SMPTE25:
-                gTCSTD_Default.Instance.SetFieldsPerSec(50);
+                gTCSTD_Default.Instance.SetFieldsPerSec(Globals.PAL_FPS);
                 gTCSTD_Default.Instance.SetDropFrame(false);
                 break;
             case ESMPTE_STD.SMPTE30:
-                gTCSTD_Default.Instance.SetFieldsPerSec(60);
+                gTCSTD_Default.Instance.SetFieldsPerSec(Globals.NTSC_FPS);
                 gTCSTD_Default.Instance.SetDropFrame(bDropFrame);
                 break;
             case ESMPTE_STD.SMPTE50:
-                gTCSTD_Default.Instance.SetFieldsPerSec(100);
+                gTCSTD_Default.Instance.SetFieldsPerSec(Globals.PROGRESSIVE_PAL_FPS);
                 gTCSTD_Default.Instance.SetDropFrame(false);
                 break;
             case ESMPTE_STD.SMPTE60:
-                gTCSTD_Default.Instance.SetFieldsPerSec(120);
+                gTCSTD_Default.Instance.SetFieldsPerSec(Globals.PROGRESSIVE_NTSC_FPS);
                 gTCSTD_Default.Instance.SetDropFrame(bDropFrame);
                 break;
         }
@@ -234,16 +234,16 @@ public class TCSTD
         int fieldsPerSec = gTCSTD_Default.Instance.GetFieldsPerSec();
         switch (fieldsPerSec)
         {
-            case 50:
+            case Globals.PAL_FPS:
                 return ESMPTE_STD.SMPTE25;
 
-            case 60:
+            case Globals.NTSC_FPS:
                 return ESMPTE_STD.SMPTE30;
 
-            case 100:
+            case Globals.PROGRESSIVE_PAL_FPS:
                 return ESMPTE_STD.SMPTE50;
 
-            case 120:
+            case Globals.PROGRESSIVE_NTSC_FPS:
                 return ESMPTE_STD.SMPTE60;
 
             // Any rate other than 50, 60, 100 or 120 is reported as SMPTE30.
