@@ -266,7 +266,7 @@ public class TC
          int nMin = 0;
          for (int x = 0; x < 60; x++)
          {
-            int nTmp;
+            int nMinuteFields;
             switch (x)
             {
                case 0:
@@ -275,16 +275,16 @@ public class TC
                case 30:
                case 40:
                case 50:
-                  nTmp = 60 * GetFieldsPerSec();
+                  nMinuteFields = 60 * GetFieldsPerSec();
                   break;
                default:
-                  nTmp = (int)(60 * GetExactFieldsPerSec());
+                  nMinuteFields = (int)(60 * GetExactFieldsPerSec());
                   break;
             };
-            if (nNonDropFieldCount < nTmp)
+            if (nNonDropFieldCount < nMinuteFields)
                break;
             nMin++;
-            nNonDropFieldCount -= nTmp;
+            nNonDropFieldCount -= nMinuteFields;
          }
          return nMin;
       }
@@ -305,7 +305,7 @@ public class TC
          int nMin = 0;
          for (int x = 0; x < 60; x++)
          {
-            int nTmp;
+            int nMinuteFields;
             switch (x)
             {
                case 0:
@@ -315,19 +315,19 @@ public class TC
                case 40:
                case 50:
                   {
-                     nTmp = 60 * GetFieldsPerSec();
+                     nMinuteFields = 60 * GetFieldsPerSec();
                      break;
                   }
                default:
                   {
-                     nTmp = (int)(60 * GetExactFieldsPerSec());
+                     nMinuteFields = (int)(60 * GetExactFieldsPerSec());
                      break;
                   }
             }
-            if (nNonDropFieldCount < nTmp)
+            if (nNonDropFieldCount < nMinuteFields)
                break;
             nMin++;
-            nNonDropFieldCount -= nTmp;
+            nNonDropFieldCount -= nMinuteFields;
          }
          switch (nMin)
          {
@@ -346,17 +346,17 @@ public class TC
                   int nSecOffset = 0;
                   for (int x = 0; x < 60; x++)
                   {
-                     // nTmp is the number of fields dropped per short minute: 60 * 60 - 3596 = 4
+                     // The fields dropped per short minute: 60 * 60 - 3596 = 4
                      // for NTSC interlaced. So second 0 holds 60 - 4 = 56 fields.
-                     int nTmp = 60 * GetFieldsPerSec() - (int)(60 * GetExactFieldsPerSec());
-                     int nFields2 = GetFieldsPerSec();
+                     int nDroppedFields = 60 * GetFieldsPerSec() - (int)(60 * GetExactFieldsPerSec());
+                     int nSecondFields = GetFieldsPerSec();
                      if (x == 0)
-                        nFields2 -= nTmp;
+                        nSecondFields -= nDroppedFields;
 
-                     if (nNonDropFieldCount < nFields2)
+                     if (nNonDropFieldCount < nSecondFields)
                         break;
                      nSecOffset++;
-                     nNonDropFieldCount -= nFields2;
+                     nNonDropFieldCount -= nSecondFields;
                   }
                   return nSecOffset;
                }
@@ -369,14 +369,14 @@ public class TC
    public int GetField()
    {
       // Field within the second, following the same drop-frame walk as GetSecond. The dropped
-      // field numbers 0..nTmp-1 never appear at the start of a short minute.
+      // field numbers 0..nDroppedFields-1 never appear at the start of a short minute.
       if (IsDropFrame())
       {
          int nNonDropFieldCount = (int)(GetVal() - GetHour() * 60 * 60 * GetExactFieldsPerSec());
          int nMin =0;
          for (int x = 0; x < 60; x++)
          {
-            int nTmp;
+            int nMinuteFields;
             switch (x)
             {
                case 0:
@@ -386,19 +386,19 @@ public class TC
                case 40:
                case 50:
                   {
-                     nTmp = 60 * GetFieldsPerSec();
+                     nMinuteFields = 60 * GetFieldsPerSec();
                      break;
                   }
                default:
                   {
-                     nTmp = (int)(60 * GetExactFieldsPerSec());
+                     nMinuteFields = (int)(60 * GetExactFieldsPerSec());
                      break;
                   }
             }
-            if (nNonDropFieldCount < nTmp)
+            if (nNonDropFieldCount < nMinuteFields)
                break;
             nMin++;
-            nNonDropFieldCount -= nTmp;
+            nNonDropFieldCount -= nMinuteFields;
          }
          switch (nMin)
          {
@@ -417,19 +417,19 @@ public class TC
                   int nSecOffset = 0;
                   for (int x = 0; x < 60; x++)
                   {
-                     int nTmp = 0;
+                     int nDroppedFields = 0;
                      if (x == 0)
                      {
-                        nTmp = 60 * GetFieldsPerSec() - (int)(60 * GetExactFieldsPerSec());
+                        nDroppedFields = 60 * GetFieldsPerSec() - (int)(60 * GetExactFieldsPerSec());
                         // Past the shortened first second, the walk continues with full seconds.
-                        if (nNonDropFieldCount >= GetFieldsPerSec() - nTmp)
+                        if (nNonDropFieldCount >= GetFieldsPerSec() - nDroppedFields)
                         {
-                           nNonDropFieldCount -= GetFieldsPerSec() - nTmp;
+                           nNonDropFieldCount -= GetFieldsPerSec() - nDroppedFields;
                            nSecOffset++;
                            continue;
                         }
-                        // Otherwise the dropped fields 0 to nTmp-1 come before it.
-                        return nNonDropFieldCount + nTmp;
+                        // Otherwise the dropped fields 0 to nDroppedFields-1 come before it.
+                        return nNonDropFieldCount + nDroppedFields;
                      }
                      if (nNonDropFieldCount < GetFieldsPerSec())
                         break;
@@ -750,21 +750,21 @@ public class TC
                break;
             default:
                {
-                  // In a short minute, second 0 holds only FieldsPerSec - nTmp fields. So S
+                  // In a short minute, second 0 holds FieldsPerSec - nDroppedFields fields. So S
                   // seconds plus F fields add 56 + (S - 1) * 60 + F at NTSC interlaced.
-                  int nTmp = 60 * GetFieldsPerSec() - (int)(60 * GetExactFieldsPerSec());
+                  int nDroppedFields = 60 * GetFieldsPerSec() - (int)(60 * GetExactFieldsPerSec());
                   if (nSec > 0)
                   {
-                     uFields += (uint)(GetFieldsPerSec() - nTmp);
+                     uFields += (uint)(GetFieldsPerSec() - nDroppedFields);
                      uFields += (uint)((nSec - 1) * GetFieldsPerSec());
                      uFields += (uint)(nField);
                   }
                   else
                   {
-                     // In second 0 of a short minute, field numbers below nTmp were dropped and
+                     // In second 0 of a short minute, fields below nDroppedFields were dropped and
                      // add nothing.
-                     if (nField >= nTmp)
-                        uFields += (uint)(nField - nTmp);
+                     if (nField >= nDroppedFields)
+                        uFields += (uint)(nField - nDroppedFields);
                   }
                }
                break;
@@ -843,9 +843,9 @@ public class TC
       // Field
       acStr[0] = strFormatted[9];
       acStr[1] = strFormatted[10];
-      string strFrame = new string(acStr);
+      string strDigits = new string(acStr);
       int nField;
-      Int32.TryParse(strFrame, out nField);
+      Int32.TryParse(strDigits, out nField);
       // For progressive input, '.' and ',' mark the even field and ':' and ';' the odd one. The
       // frame number is doubled to a field index before the frame-to-field doubling below.
       if (IsProgressive())
@@ -881,13 +881,13 @@ public class TC
             }
       }
       // Second
-      int nTmp = (int)GetExactFieldsPerSec();
+      int nFieldsPerSec = (int)GetExactFieldsPerSec();
       acStr[0] = strFormatted[6];
       acStr[1] = strFormatted[7];
-      strFrame = new string(acStr);
+      strDigits = new string(acStr);
       int iSec;
-      Int32.TryParse(strFrame, out iSec);
-      uFields += (uint)(iSec * nTmp);
+      Int32.TryParse(strDigits, out iSec);
+      uFields += (uint)(iSec * nFieldsPerSec);
       if (!IsProgressive())
       {
          // The separators must be ':' or '.' for an interlaced value to stay valid.
@@ -898,10 +898,10 @@ public class TC
       // Minute
       acStr[0] = strFormatted[3];
       acStr[1] = strFormatted[4];
-      strFrame = new string(acStr);
+      strDigits = new string(acStr);
       int iMin;
-      Int32.TryParse(strFrame, out iMin);
-      uFields += (uint)(iMin * nTmp * 60);
+      Int32.TryParse(strDigits, out iMin);
+      uFields += (uint)(iMin * nFieldsPerSec * 60);
       if (!IsProgressive())
       {
          if (iMin >= 60 ||
@@ -911,10 +911,10 @@ public class TC
       // Hour
       acStr[0] = strFormatted[0];
       acStr[1] = strFormatted[1];
-      strFrame = new string(acStr);
+      strDigits = new string(acStr);
       int iHour;
-      Int32.TryParse(strFrame, out iHour);
-      uFields += (uint)(iHour * nTmp * 60 * 60);
+      Int32.TryParse(strDigits, out iHour);
+      uFields += (uint)(iHour * nFieldsPerSec * 60 * 60);
       if (iHour >= Globals.HOURS_PER_DAY)
          SetValid(false);
       // Not Using Field
@@ -1133,15 +1133,15 @@ public class TC
    {
       // Rescales whole seconds and keeps the field offset, capped at the target rate. For example,
       // NTSC 60 to PAL 50: 125 fields is 2 s plus 5, giving 105.
-      int nSpanFields = rRefStandard.GetFieldsPerSec();
+      int nRefFieldsPerSec = rRefStandard.GetFieldsPerSec();
       uint uFields = GetVal();
 
-      if (nSpanFields != GetFieldsPerSec())
+      if (nRefFieldsPerSec != GetFieldsPerSec())
       {
          int nReminder;
          int nDiv = Math.DivRem((int)uFields, GetFieldsPerSec(), out nReminder);
-         uFields = (uint)nDiv * (uint)nSpanFields;
-         uFields += (uint)((nReminder >= nSpanFields) ? nSpanFields : nReminder);
+         uFields = (uint)nDiv * (uint)nRefFieldsPerSec;
+         uFields += (uint)((nReminder >= nRefFieldsPerSec) ? nRefFieldsPerSec : nReminder);
       }
       // All four flags are taken from the reference, including its valid bit.
       m_uTC = (rRefStandard.m_uTC & FLAGS_MASK) | uFields;
@@ -1473,7 +1473,7 @@ public class TC
                }
          }
       }
-      bool bHalfSecondValue = false;
+      bool bOddField = false;
       // End With ":" or "."
       if (TCSTD.GetDefaultFieldsPerSec() == Globals.PROGRESSIVE_NTSC_FPS ||
          TCSTD.GetDefaultFieldsPerSec() == Globals.PROGRESSIVE_PAL_FPS)
@@ -1494,7 +1494,7 @@ public class TC
                cStrVal = strMainTimecode[nLen - 3];
             if (cStrVal1 == ':' || cStrVal1 == ';' || cStrVal == ':' || cStrVal == ';')
             {
-               bHalfSecondValue = true;
+               bOddField = true;
             }
 
          }
@@ -1536,11 +1536,11 @@ public class TC
       {
          if (bDuration) // true as duration
          {
-            int tmp;
-            Int32.TryParse(strlst[0], out tmp);
+            int nFrames;
+            Int32.TryParse(strlst[0], out nFrames);
             // A bare number read as a duration counts frames; for example, 50 at PAL becomes 100
             // fields, which is 00:00:02.00.
-            TC rTCDuration = new TC((tmp) * 2);
+            TC rTCDuration = new TC(nFrames * 2);
             if (rTCDuration.IsValid())
             {
                strTimecode = rTCDuration.ToString(bUseField);
@@ -1602,7 +1602,7 @@ public class TC
                if (bUseField)
                {
                   nField *= 2;
-                  if (bHalfSecondValue)
+                  if (bOddField)
                      nField += 1;
                }
             }
@@ -1676,7 +1676,7 @@ public class TC
          if (bUseField)
          {
             nFieldVal *= 2;
-            if (bHalfSecondValue)
+            if (bOddField)
                nFieldVal += 1;
          }
       }
