@@ -262,9 +262,9 @@ public class TC
       if (IsDropFrame())
       {
          // The remainder is the field offset within the current hour.
-         int nNonDropFieldCount = (int)(GetVal() - GetHour() * 60 * 60 * GetExactFieldsPerSec());
+         int nNonDropFieldCount = (int)(GetVal() - GetHour() * Globals.MINUTES_PER_HOUR * Globals.SECONDS_PER_MINUTE * GetExactFieldsPerSec());
          int nMin = 0;
-         for (int x = 0; x < 60; x++)
+         for (int x = 0; x < Globals.MINUTES_PER_HOUR; x++)
          {
             int nMinuteFields;
             switch (x)
@@ -275,10 +275,10 @@ public class TC
                case 30:
                case 40:
                case 50:
-                  nMinuteFields = 60 * GetFieldsPerSec();
+                  nMinuteFields = Globals.SECONDS_PER_MINUTE * GetFieldsPerSec();
                   break;
                default:
-                  nMinuteFields = (int)(60 * GetExactFieldsPerSec());
+                  nMinuteFields = (int)(Globals.SECONDS_PER_MINUTE * GetExactFieldsPerSec());
                   break;
             };
             if (nNonDropFieldCount < nMinuteFields)
@@ -289,7 +289,7 @@ public class TC
          return nMin;
       }
       else
-         return (int)((GetVal() / (60 * GetExactFieldsPerSec()))) % 60;
+         return (int)((GetVal() / (Globals.SECONDS_PER_MINUTE * GetExactFieldsPerSec()))) % Globals.MINUTES_PER_HOUR;
    }
 
    /// <summary>
@@ -301,9 +301,9 @@ public class TC
       // dropped fields, so the seconds are counted with that first second shortened.
       if (IsDropFrame())
       {
-         int nNonDropFieldCount = (int)(GetVal() - GetHour() * 60 * 60 * GetExactFieldsPerSec());
+         int nNonDropFieldCount = (int)(GetVal() - GetHour() * Globals.MINUTES_PER_HOUR * Globals.SECONDS_PER_MINUTE * GetExactFieldsPerSec());
          int nMin = 0;
-         for (int x = 0; x < 60; x++)
+         for (int x = 0; x < Globals.MINUTES_PER_HOUR; x++)
          {
             int nMinuteFields;
             switch (x)
@@ -315,12 +315,12 @@ public class TC
                case 40:
                case 50:
                   {
-                     nMinuteFields = 60 * GetFieldsPerSec();
+                     nMinuteFields = Globals.SECONDS_PER_MINUTE * GetFieldsPerSec();
                      break;
                   }
                default:
                   {
-                     nMinuteFields = (int)(60 * GetExactFieldsPerSec());
+                     nMinuteFields = (int)(Globals.SECONDS_PER_MINUTE * GetExactFieldsPerSec());
                      break;
                   }
             }
@@ -344,11 +344,11 @@ public class TC
             default:
                {
                   int nSecOffset = 0;
-                  for (int x = 0; x < 60; x++)
+                  for (int x = 0; x < Globals.SECONDS_PER_MINUTE; x++)
                   {
                      // The fields dropped per short minute: 60 * 60 - 3596 = 4
                      // for NTSC interlaced. So second 0 holds 60 - 4 = 56 fields.
-                     int nDroppedFields = 60 * GetFieldsPerSec() - (int)(60 * GetExactFieldsPerSec());
+                     int nDroppedFields = Globals.SECONDS_PER_MINUTE * GetFieldsPerSec() - (int)(Globals.SECONDS_PER_MINUTE * GetExactFieldsPerSec());
                      int nSecondFields = GetFieldsPerSec();
                      if (x == 0)
                         nSecondFields -= nDroppedFields;
@@ -363,7 +363,7 @@ public class TC
          }
       }
       else
-         return ((int)GetVal() / (int)(GetExactFieldsPerSec())) % 60;
+         return ((int)GetVal() / (int)(GetExactFieldsPerSec())) % Globals.SECONDS_PER_MINUTE;
    }
 
    public int GetField()
@@ -372,9 +372,9 @@ public class TC
       // field numbers 0..nDroppedFields-1 never appear at the start of a short minute.
       if (IsDropFrame())
       {
-         int nNonDropFieldCount = (int)(GetVal() - GetHour() * 60 * 60 * GetExactFieldsPerSec());
+         int nNonDropFieldCount = (int)(GetVal() - GetHour() * Globals.MINUTES_PER_HOUR * Globals.SECONDS_PER_MINUTE * GetExactFieldsPerSec());
          int nMin =0;
-         for (int x = 0; x < 60; x++)
+         for (int x = 0; x < Globals.MINUTES_PER_HOUR; x++)
          {
             int nMinuteFields;
             switch (x)
@@ -386,12 +386,12 @@ public class TC
                case 40:
                case 50:
                   {
-                     nMinuteFields = 60 * GetFieldsPerSec();
+                     nMinuteFields = Globals.SECONDS_PER_MINUTE * GetFieldsPerSec();
                      break;
                   }
                default:
                   {
-                     nMinuteFields = (int)(60 * GetExactFieldsPerSec());
+                     nMinuteFields = (int)(Globals.SECONDS_PER_MINUTE * GetExactFieldsPerSec());
                      break;
                   }
             }
@@ -415,12 +415,12 @@ public class TC
             default:
                {
                   int nSecOffset = 0;
-                  for (int x = 0; x < 60; x++)
+                  for (int x = 0; x < Globals.SECONDS_PER_MINUTE; x++)
                   {
                      int nDroppedFields = 0;
                      if (x == 0)
                      {
-                        nDroppedFields = 60 * GetFieldsPerSec() - (int)(60 * GetExactFieldsPerSec());
+                        nDroppedFields = Globals.SECONDS_PER_MINUTE * GetFieldsPerSec() - (int)(Globals.SECONDS_PER_MINUTE * GetExactFieldsPerSec());
                         // Past the shortened first second, the walk continues with full seconds.
                         if (nNonDropFieldCount >= GetFieldsPerSec() - nDroppedFields)
                         {
@@ -693,23 +693,23 @@ public class TC
          nSec++;
          nField -= GetFieldsPerSec();
       }
-      while (nSec >= 60)
+      while (nSec >= Globals.SECONDS_PER_MINUTE)
       {
          nMin++;
-         nSec -= 60;
+         nSec -= Globals.SECONDS_PER_MINUTE;
       }
       int nHourOffset = 0;
-      while (nMin >= 60)
+      while (nMin >= Globals.MINUTES_PER_HOUR)
       {
          nHourOffset++;
-         nMin -= 60;
+         nMin -= Globals.MINUTES_PER_HOUR;
       }
       // The hour carry is applied only if the result stays below 24; otherwise the extra hours are
       // discarded.
       if ((nHour + nHourOffset) < Globals.HOURS_PER_DAY)
          nHour += nHourOffset;
       // Whole hours always use the exact rate, so drop-frame hours line up with GetHour.
-      uint uFields = (uint) (nHour * 60 * 60 * GetExactFieldsPerSec());
+      uint uFields = (uint) (nHour * Globals.MINUTES_PER_HOUR * Globals.SECONDS_PER_MINUTE * GetExactFieldsPerSec());
       if (IsDropFrame())
       {
          // Adds each full minute before nMin, with the same long and short minute lengths that
@@ -725,12 +725,12 @@ public class TC
                case 40:
                case 50:
                   {
-                     uFields += (uint)(60 * GetFieldsPerSec());
+                     uFields += (uint)(Globals.SECONDS_PER_MINUTE * GetFieldsPerSec());
                      break;
                   }
                default:
                   {
-                     uFields += (uint)(60 * GetExactFieldsPerSec());
+                     uFields += (uint)(Globals.SECONDS_PER_MINUTE * GetExactFieldsPerSec());
                      break;
                   }
             }                     
@@ -752,7 +752,7 @@ public class TC
                {
                   // In a short minute, second 0 holds FieldsPerSec - nDroppedFields fields. So S
                   // seconds plus F fields add 56 + (S - 1) * 60 + F at NTSC interlaced.
-                  int nDroppedFields = 60 * GetFieldsPerSec() - (int)(60 * GetExactFieldsPerSec());
+                  int nDroppedFields = Globals.SECONDS_PER_MINUTE * GetFieldsPerSec() - (int)(Globals.SECONDS_PER_MINUTE * GetExactFieldsPerSec());
                   if (nSec > 0)
                   {
                      uFields += (uint)(GetFieldsPerSec() - nDroppedFields);
@@ -772,7 +772,7 @@ public class TC
       }
       else
       {
-         uFields += (uint)(nMin * 60 * GetExactFieldsPerSec());
+         uFields += (uint)(nMin * Globals.SECONDS_PER_MINUTE * GetExactFieldsPerSec());
          uFields += (uint)(nSec * GetExactFieldsPerSec());
          uFields += (uint)(nField);
       }
@@ -891,7 +891,7 @@ public class TC
       if (!IsProgressive())
       {
          // The separators must be ':' or '.' for an interlaced value to stay valid.
-         if (iSec > 60 ||
+         if (iSec > Globals.SECONDS_PER_MINUTE ||
             (strFormatted[5] != ':' && strFormatted[5] != '.'))
             SetValid(false);
       }
@@ -901,10 +901,10 @@ public class TC
       strDigits = new string(acStr);
       int iMin;
       Int32.TryParse(strDigits, out iMin);
-      uFields += (uint)(iMin * nFieldsPerSec * 60);
+      uFields += (uint)(iMin * nFieldsPerSec * Globals.SECONDS_PER_MINUTE);
       if (!IsProgressive())
       {
-         if (iMin >= 60 ||
+         if (iMin >= Globals.MINUTES_PER_HOUR ||
             (strFormatted[2] != ':' && strFormatted[2] != '.'))
             SetValid(false);
       }
@@ -914,7 +914,7 @@ public class TC
       strDigits = new string(acStr);
       int iHour;
       Int32.TryParse(strDigits, out iHour);
-      uFields += (uint)(iHour * nFieldsPerSec * 60 * 60);
+      uFields += (uint)(iHour * nFieldsPerSec * Globals.MINUTES_PER_HOUR * Globals.SECONDS_PER_MINUTE);
       if (iHour >= Globals.HOURS_PER_DAY)
          SetValid(false);
       // Not Using Field
