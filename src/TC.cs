@@ -562,7 +562,7 @@ public class TC
    }
 
    /// <summary>
-   /// Is this an PAL timecode ?
+   /// Is this a progressive PAL timecode ?
    /// </summary>
    public bool IsProgressivePAL()
    {
@@ -570,7 +570,7 @@ public class TC
    }
 
    /// <summary>
-   /// Is this an NTSC timecode ?
+   /// Is this a progressive NTSC timecode ?
    /// </summary>
    public bool IsProgressiveNTSC()
    {
@@ -1480,19 +1480,19 @@ public class TC
       {
          if (bUseField)
          {
-            var cStrVal2 = strMainTimecode[nLen - 1];
-            if (cStrVal2 == ':' || cStrVal2 == ';' || cStrVal2 == ',' || cStrVal2 == '.')
+            var cLast = strMainTimecode[nLen - 1];
+            if (cLast == ':' || cLast == ';' || cLast == ',' || cLast == '.')
             {
                strMainTimecode += "0";
                nLen++;
             }
-            char cStrVal1 = '\0';
+            char cSecondLast = '\0';
             if (nLen > 1)
-               cStrVal1 = strMainTimecode[nLen - 2];
-            char cStrVal = '\0';
+               cSecondLast = strMainTimecode[nLen - 2];
+            char cThirdLast = '\0';
             if (nLen > 2)
-               cStrVal = strMainTimecode[nLen - 3];
-            if (cStrVal1 == ':' || cStrVal1 == ';' || cStrVal == ':' || cStrVal == ';')
+               cThirdLast = strMainTimecode[nLen - 3];
+            if (cSecondLast == ':' || cSecondLast == ';' || cThirdLast == ':' || cThirdLast == ';')
             {
                bOddField = true;
             }
