@@ -1138,10 +1138,10 @@ public class TC
 
       if (nRefFieldsPerSec != GetFieldsPerSec())
       {
-         int nReminder;
-         int nDiv = Math.DivRem((int)uFields, GetFieldsPerSec(), out nReminder);
+         int nRemainder;
+         int nDiv = Math.DivRem((int)uFields, GetFieldsPerSec(), out nRemainder);
          uFields = (uint)nDiv * (uint)nRefFieldsPerSec;
-         uFields += (uint)((nReminder >= nRefFieldsPerSec) ? nRefFieldsPerSec : nReminder);
+         uFields += (uint)((nRemainder >= nRefFieldsPerSec) ? nRefFieldsPerSec : nRemainder);
       }
       // All four flags are taken from the reference, including its valid bit.
       m_uTC = (rRefStandard.m_uTC & FLAGS_MASK) | uFields;
@@ -1282,9 +1282,9 @@ public class TC
       // Hashes whole seconds and the field offset, with an offset of PAL_FPS or more taken as the
       // next second, because == caps the offset at the lower rate when it converts. Timecodes that
       // are equal after a standard conversion therefore hash alike.
-      int nReminder;
-      int nSec = Math.DivRem((int)GetVal(), GetFieldsPerSec(), out nReminder);
-      return (nReminder < Globals.PAL_FPS) ? nSec * Globals.PAL_FPS + nReminder :
+      int nRemainder;
+      int nSec = Math.DivRem((int)GetVal(), GetFieldsPerSec(), out nRemainder);
+      return (nRemainder < Globals.PAL_FPS) ? nSec * Globals.PAL_FPS + nRemainder :
          (nSec + 1) * Globals.PAL_FPS;
    }
 
