@@ -1475,8 +1475,7 @@ public class TC
       }
       bool bOddField = false;
       // End With ":" or "."
-      if (TCSTD.GetDefaultFieldsPerSec() == Globals.PROGRESSIVE_NTSC_FPS ||
-         TCSTD.GetDefaultFieldsPerSec() == Globals.PROGRESSIVE_PAL_FPS)
+      if (gTCSTD_Default.Instance.IsProgressive())
       {
          if (bUseField)
          {
@@ -1596,8 +1595,7 @@ public class TC
             }
             // For progressive default standards, the frame number becomes a half-frame index, and
             // the half-second marker adds one.
-            if (TCSTD.GetDefaultFieldsPerSec() == Globals.PROGRESSIVE_NTSC_FPS ||
-               TCSTD.GetDefaultFieldsPerSec() == Globals.PROGRESSIVE_PAL_FPS)
+            if (gTCSTD_Default.Instance.IsProgressive())
             {
                if (bUseField)
                {
@@ -1670,8 +1668,7 @@ public class TC
          return false;
       }
 
-      if (TCSTD.GetDefaultFieldsPerSec() == Globals.PROGRESSIVE_NTSC_FPS ||
-         TCSTD.GetDefaultFieldsPerSec() == Globals.PROGRESSIVE_PAL_FPS)
+      if (gTCSTD_Default.Instance.IsProgressive())
       {
          if (bUseField)
          {
