@@ -1337,16 +1337,7 @@ public class TC
 
    public static bool operator !=(TC c1, TC c2)
    {
-      if (c1 is null || c2 is null)
-         return !(c1 is null && c2 is null);
-      if (((c1.m_uTC ^ c2.m_uTC) & NTSC_MASK) != 0)
-      {
-         TC tmp = new TC(c2);
-         tmp.Convert(c1);
-         return !(c1.m_uTC == tmp.m_uTC);
-      }
-      else
-         return !(c1.m_uTC == c2.m_uTC);
+      return !(c1 == c2);
    }
 
    public static bool operator <=(TC c1, TC c2)
